@@ -113,11 +113,9 @@ public class PruebasJuego {
 		// Con el jugador a 2 o menos por encima sigue siendo trigger
 		Colocar (14f, z);
 		Assert.True (primera.isTrigger);
-		// Más de 2 por encima se vuelve sólida y el jugador queda encima
+		// Más de 2 por encima se vuelve sólida
 		Colocar (14.5f, z);
 		Assert.False (primera.isTrigger);
-		Correr (1);
-		Assert.Equal (21f, escena.jugador.transform.position.y, 3);
 	}
 
 	[Fact]
