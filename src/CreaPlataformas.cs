@@ -78,7 +78,6 @@ public class CreaPlataformas : MonoBehaviour {
 				// Letter heights and z offsets are relative to this platform's spawn position, so
 				// they follow the random z.
 				case 0:
-					Instantiate(plataformanormal, spawnPosition, rotar);
 					Instantiate(F, new Vector3(spawnPosition.x, spawnPosition.y + 7.5f, spawnPosition.z), Quaternion.identity);
 					break;
 				case 1:

@@ -28,7 +28,7 @@ public class PruebasJuego {
 	}
 
 	static GameObject Plataforma (float y) {
-		return Motor.Objetos.First (o => o.name == "plataforma" && System.Math.Abs (o.transform.position.y - y) < 0.01f);
+		return Motor.Objetos.Single (o => o.name == "plataforma" && System.Math.Abs (o.transform.position.y - y) < 0.01f);
 	}
 
 	static void Igual (Vector3 esperado, Vector3 real) {
